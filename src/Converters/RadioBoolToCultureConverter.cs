@@ -1,0 +1,27 @@
+using System;
+using System.Globalization;
+using System.Windows.Data;
+using System.Threading;
+
+namespace Lorvalor.Platform.Setup.Converters
+{
+    public class RadioBoolToCultureConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Checks the button's culture against the thread UI culture, not against the bound
+            // language.
+            string radioButtonCulture = ((CultureInfo)value).Name;
+            string currentCulture = Thread.CurrentThread.CurrentUICulture.Name;
+
+            return radioButtonCulture.Equals(currentCulture); 
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Builds the result from the converter culture parameter, not from the value or
+            // parameter passed in.
+            return new CultureInfo(culture.Name);
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Globalization;
+using System.Windows;
+using Lorvalor.Platform.Configuration.Settings.Platform.V2;
+using Lorvalor.Platform.Configuration.Settings;
+using Lorvalor.Platform.Configuration.Settings.Serialization;
+
+namespace Lorvalor.Platform.Setup.Model.State
+{
+    public class AppState
+    {
+        public LoginInfo LoginInfo { get; set; }
+
+        public DeviceInfo DeviceInfo { get; set; }
+        /// <summary>
+        /// Currently selected Language.
+        /// </summary>
+        public CultureInfo Language { get; set; }
+        /// <summary>
+        /// Assumes the settings are PlatformSettingsV2; any other type throws InvalidCastException.
+        /// Only the language, device id and the two server URIs are carried over.
+        /// </summary>
+        public static AppState FromPlatformSettings(PlatformSettings cs)
+        {
+            return new AppState
+            {
+                Language = ((PlatformSettingsV2)cs).Localization.Language,
+                DeviceInfo = new DeviceInfo
+                {
+                    Id = ((PlatformSettingsV2)cs).Connection.SoftwareId,
+                },
+                LoginInfo = new LoginInfo
+                {
+                    Server = new LorvalorServerInfo
+                    {
+                        DownloadUri = ((PlatformSettingsV2)cs).Connection.DownloadUri,
+                        MessagingUri = ((PlatformSettingsV2)cs).Connection.MessagingUri,
+                    },
+                },
+            };
+        }
+
+        /// <summary>
+        /// All fields are written before the checks run, so a throw here can leave the settings
+        /// partly updated with null values.
+        /// </summary>
+        public static void UpdatePlatformSettings(AppState state, PlatformSettings cs)
+        {
+            ((PlatformSettingsV2)cs).Localization.Language = state.Language;
+            ((PlatformSettingsV2)cs).Connection.SoftwareId = state.DeviceInfo?.Id;
+            ((PlatformSettingsV2)cs).Connection.DownloadUri = state.LoginInfo?.Server?.DownloadUri;
+            ((PlatformSettingsV2)cs).Connection.MessagingUri = state.LoginInfo?.Server?.MessagingUri;
+
+            // SoftwareId, DownloadUri and MessagingUri are required; a missing DeviceInfo or
+            // LoginInfo ends up here as a null.
+            if (((PlatformSettingsV2)cs).Connection.SoftwareId == null)
+                throw new ArgumentNullException("SoftwareId");
+
+            if(((PlatformSettingsV2)cs).Connection.DownloadUri == null)
+                throw new ArgumentNullException("DownloadUri");
+
+            if (((PlatformSettingsV2)cs).Connection.MessagingUri == null)
+                throw new ArgumentNullException("MessagingUri");
+        }
+    }
+}
