@@ -42,4 +42,11 @@ namespace Lorvalor.Platform.Setup.Properties {
     /// </summary>
     UpdatedContent = 6
   }
+
+  /// <summary>
+  /// Marks a method that raises PropertyChanged for the property named by its argument.
+  /// </summary>
+  [AttributeUsage(AttributeTargets.Method)]
+  public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute {
+  }
 }

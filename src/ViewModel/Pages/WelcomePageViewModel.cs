@@ -1,4 +1,3 @@
-using Lorvalor.Platform.Setup.Config;
 using Lorvalor.Platform.Setup.Model;
 using Lorvalor.Platform.Setup.Model.Commands;
 using Lorvalor.Platform.Setup.ViewModel.Interfaces;
