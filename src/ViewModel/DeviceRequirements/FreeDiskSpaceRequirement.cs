@@ -1,3 +1,4 @@
+using Lorvalor.Platform.Common.Shared;
 using Lorvalor.Platform.Setup.Enums;
 using Lorvalor.Platform.Setup.Properties;
 using System.IO;
