@@ -13,7 +13,7 @@ namespace Lorvalor.Platform.Setup.Model.Api.Register
 
         /// <summary>
         /// Returns null unless host, a non-zero port and virtual host are all present. The virtual
-        /// host is appended directly after the port.
+        /// host is the URI's path, after the port.
         /// </summary>
         public Uri MessagingUri
         {
@@ -28,7 +28,7 @@ namespace Lorvalor.Platform.Setup.Model.Api.Register
                     ? "amqps"
                     : "amqp";
 
-                return new Uri($"{ssl}://{mq.Host}:{mq.Port}{mq.VirtualHost}");
+                return new Uri($"{ssl}://{mq.Host}:{mq.Port}/{mq.VirtualHost}");
             }
         }
 

@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Lorvalor.Platform.Setup.Model.Api;
+using Lorvalor.Platform.Configuration.Settings;
+using LorvalorServer;
+
+namespace Lorvalor.Platform.Setup.Tests
+{
+    /// <summary>
+    /// Puts back the platform settings file and the custom server address that a test changes.
+    /// </summary>
+    internal class SettingsGuard : IDisposable
+    {
+        private static readonly string SettingsFile = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Lorvalor", "Platform", "settings.json");
+
+        private readonly byte[] _savedSettings = File.Exists(SettingsFile) ? File.ReadAllBytes(SettingsFile) : null;
+
+        public virtual void Dispose()
+        {
+            DeviceApiHelper.CustomServerAddress = null;
+            if (_savedSettings != null)
+                File.WriteAllBytes(SettingsFile, _savedSettings);
+            else
+                File.Delete(SettingsFile);
+            SettingsManager.Instance.LoadPlatformSettings(null, null);
+        }
+    }
+
+    /// <summary>
+    /// Starts the stand-in server on a free loopback port.
+    /// </summary>
+    internal sealed class TestServer : SettingsGuard
+    {
+        private readonly StubServer _server;
+
+        public TestServer()
+        {
+            Url = new Uri($"http://127.0.0.1:{FreePort()}/lorvalor-server/");
+            _server = new StubServer(Url.ToString());
+        }
+
+        public Uri Url { get; }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public override void Dispose()
+        {
+            _server.Dispose();
+            base.Dispose();
+        }
+    }
+}
