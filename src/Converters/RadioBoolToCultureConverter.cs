@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using System.Threading;
+using Lorvalor.Platform.Setup.Properties;
 
 namespace Lorvalor.Platform.Setup.Converters
 {
@@ -9,10 +10,10 @@ namespace Lorvalor.Platform.Setup.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Checks the button's culture against the thread UI culture, not against the bound
-            // language.
+            // Checks the button's culture against the chosen language, or the thread UI culture
+            // while none is chosen.
             string radioButtonCulture = ((CultureInfo)value).Name;
-            string currentCulture = Thread.CurrentThread.CurrentUICulture.Name;
+            string currentCulture = (Resources.Culture ?? Thread.CurrentThread.CurrentUICulture).Name;
 
             return radioButtonCulture.Equals(currentCulture); 
         }

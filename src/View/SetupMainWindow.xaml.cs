@@ -36,6 +36,11 @@ namespace Lorvalor.Platform.Setup.View
             WindowState = WindowState.Minimized;
         }
 
+        private void CloseSetupOnClick(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
 	        base.OnMouseLeftButtonDown(e);

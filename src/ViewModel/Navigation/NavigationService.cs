@@ -27,9 +27,10 @@ namespace Lorvalor.Platform.Setup.ViewModel.Navigation
             if (_mainWindowViewModel == null)
                 return;
 
+            var canGoForward = CanGoForward();
             _currentViewModelIndex++;
             // Slots beyond the overwritten slot are kept, so forward history survives a branch.
-            if (CanGoForward())
+            if (canGoForward)
             {
                 BaseViewModel currentViewModel = _navigationViewModels[_currentViewModelIndex];
                 if (viewModel.GetType() == currentViewModel.GetType())
@@ -58,8 +59,9 @@ namespace Lorvalor.Platform.Setup.ViewModel.Navigation
             if (_mainWindowViewModel == null)
                 return;
 
+            var canGoForward = CanGoForward();
             _currentViewModelIndex++;
-            if (CanGoForward())
+            if (canGoForward)
             {
                 _navigationViewModels[_currentViewModelIndex] = viewModel;
             }
