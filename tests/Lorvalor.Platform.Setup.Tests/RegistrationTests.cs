@@ -8,8 +8,6 @@ using Lorvalor.Platform.Setup.Model.Api;
 using Lorvalor.Platform.Setup.Model.Api.Register;
 using Lorvalor.Platform.Setup.Model.State;
 using Lorvalor.Platform.Setup.Properties;
-using Lorvalor.Platform.Setup.ViewModel;
-using Lorvalor.Platform.Setup.ViewModel.Interfaces;
 using Lorvalor.Platform.Setup.ViewModel.Navigation;
 using Lorvalor.Platform.Setup.ViewModel.Pages;
 using Xunit;
@@ -18,12 +16,6 @@ namespace Lorvalor.Platform.Setup.Tests
 {
     public class RegistrationTests
     {
-        private class Window : INavigableViewModel
-        {
-            public string Title { get; set; }
-            public BaseViewModel ActualViewModel { get; set; }
-        }
-
         /// <summary>
         /// Chooses the organization at the given place on the Organizations page, as a user who
         /// has signed in as alice, and waits for the Final page.
@@ -41,7 +33,7 @@ namespace Lorvalor.Platform.Setup.Tests
             var appState = PlatformSettingsHelper.CreateAppState();
             appState.LoginInfo = new LoginInfo(serverInfo, "alice@example.com", "alice-pass", "Lobby");
 
-            var window = new Window();
+            var window = new TestWindow();
             var navigation = new NavigationService(window);
             var page = new OrganizationsPageViewModel(navigation, appState);
             navigation.Navigate(page);

@@ -4,6 +4,8 @@ using System.Net;
 using System.Net.Sockets;
 using Lorvalor.Platform.Setup.Model.Api;
 using Lorvalor.Platform.Configuration.Settings;
+using Lorvalor.Platform.Setup.ViewModel;
+using Lorvalor.Platform.Setup.ViewModel.Interfaces;
 using LorvalorServer;
 
 namespace Lorvalor.Platform.Setup.Tests
@@ -58,5 +60,14 @@ namespace Lorvalor.Platform.Setup.Tests
             _server.Dispose();
             base.Dispose();
         }
+    }
+
+    /// <summary>
+    /// Stands in for the main window under a NavigationService.
+    /// </summary>
+    internal sealed class TestWindow : INavigableViewModel
+    {
+        public string Title { get; set; }
+        public BaseViewModel ActualViewModel { get; set; }
     }
 }

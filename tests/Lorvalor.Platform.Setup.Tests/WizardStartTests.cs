@@ -2,7 +2,6 @@ using System.Globalization;
 using System.Linq;
 using Lorvalor.Platform.Setup.Properties;
 using Lorvalor.Platform.Setup.ViewModel;
-using Lorvalor.Platform.Setup.ViewModel.Interfaces;
 using Lorvalor.Platform.Setup.ViewModel.Navigation;
 using Lorvalor.Platform.Setup.ViewModel.Pages;
 using Xunit;
@@ -65,12 +64,6 @@ namespace Lorvalor.Platform.Setup.Tests
             Assert.Same(welcome, window.ActualViewModel);
         }
 
-        private class Window : INavigableViewModel
-        {
-            public string Title { get; set; }
-            public BaseViewModel ActualViewModel { get; set; }
-        }
-
         private class PageA : BaseViewModel { }
 
         private class PageB : BaseViewModel { }
@@ -78,7 +71,7 @@ namespace Lorvalor.Platform.Setup.Tests
         [Fact]
         public void NavigationReusesOrReplacesTheNextSlotAfterBack()
         {
-            var window = new Window();
+            var window = new TestWindow();
             var navigation = new NavigationService(window);
             var a = new PageA();
             var b = new PageB();

@@ -68,7 +68,7 @@ namespace Lorvalor.Platform.Setup.ViewModel.Popup
         private ICommand _refreshCommand;
         private ICommand _closeCommand;
 
-        public ICommand RefreshCommand => _refreshCommand ??= new CommandHandler(_ => CheckRequirements(), () => !Working);
+        public ICommand RefreshCommand => _refreshCommand ??= new CommandHandler(_ => CheckRequirements(), () => true);
 
         public ICommand CloseCommand => _closeCommand ??= new CommandHandler(_ => RequirementsShown = false, () => true);
 
