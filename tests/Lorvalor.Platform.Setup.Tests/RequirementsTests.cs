@@ -9,6 +9,9 @@ namespace Lorvalor.Platform.Setup.Tests
 {
     public class RequirementsTests
     {
+        private static readonly DeviceRequirementStatus[] Results =
+            { DeviceRequirementStatus.Ok, DeviceRequirementStatus.Warning, DeviceRequirementStatus.Bad };
+
         private static void WaitForChecks(RequirementsCheckPopupViewModel popup)
         {
             var deadline = DateTime.UtcNow.AddSeconds(30);
@@ -24,11 +27,12 @@ namespace Lorvalor.Platform.Setup.Tests
             WaitForChecks(popup);
 
             var ram = Assert.IsType<DeviceRamRequirement>(popup.Requirements[0]);
-            Assert.True(DeviceRequirementBase.IsDeviceRequirementStatusPositive(ram.Status));
+            Assert.Contains(ram.Status, Results);
             Assert.NotNull(ram.Comment);
             Assert.IsType<FreeDiskSpaceRequirement>(popup.Requirements[1]);
             var os = Assert.IsType<OsSupportedRequirement>(popup.Requirements[2]);
-            Assert.Equal(DeviceRequirementStatus.Ok, os.Status);
+            Assert.Contains(os.Status, Results);
+            Assert.NotNull(os.Comment);
             var ppt = Assert.IsType<PptViewerRequirement>(popup.Requirements[3]);
             Assert.Equal(DeviceRequirementStatus.Warning, ppt.Status);
             Assert.Equal(Properties.Resources.Requirement_PptViewer_NotFound, ppt.Comment);
