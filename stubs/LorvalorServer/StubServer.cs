@@ -74,20 +74,11 @@ namespace LorvalorServer
             var request = context.Request;
             var path = request.Url.AbsolutePath;
             path = path.StartsWith(_basePath, StringComparison.Ordinal) ? path.Substring(_basePath.Length) : path;
-            int status;
-            object body;
-            try
-            {
-                string text;
-                using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
-                    text = reader.ReadToEnd();
-                var json = string.IsNullOrWhiteSpace(text) ? new JObject() : JObject.Parse(text);
-                (status, body) = Dispatch(request.HttpMethod.ToUpperInvariant() + " " + path, json);
-            }
-            catch (JsonException)
-            {
-                (status, body) = (400, "request.invalid");
-            }
+            string text;
+            using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
+                text = reader.ReadToEnd();
+            var json = string.IsNullOrWhiteSpace(text) ? new JObject() : JObject.Parse(text);
+            var (status, body) = Dispatch(request.HttpMethod.ToUpperInvariant() + " " + path, json);
 
             var response = context.Response;
             response.StatusCode = status;
