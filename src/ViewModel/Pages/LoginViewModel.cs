@@ -181,6 +181,7 @@ namespace Lorvalor.Platform.Setup.ViewModel.Pages
             }
 
             AppState.LoginInfo = new LoginInfo(serverInfo, Email, password, ScreenName);
+            AppState.Language = Properties.Resources.Culture ?? AppState.Language;
 
             // App state is saved only when the sync succeeded.
             if (syncResponse.Success)
