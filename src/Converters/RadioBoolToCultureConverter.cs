@@ -20,9 +20,9 @@ namespace Lorvalor.Platform.Setup.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Builds the result from the converter culture parameter, not from the value or
-            // parameter passed in.
-            return new CultureInfo(culture.Name);
+            // A checked state carries no culture to write back; the pick is applied by
+            // SelectCultureCommand.
+            return Binding.DoNothing;
         }
     }
 }

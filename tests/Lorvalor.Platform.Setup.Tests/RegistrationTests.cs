@@ -74,6 +74,22 @@ namespace Lorvalor.Platform.Setup.Tests
         }
 
         [Fact]
+        public void EmptyRegisterAnswerEndsInSuccessWithTheChosenOrganization()
+        {
+            using (var server = new EmptyBodyServer())
+            {
+                var organization = new Organization { Id = 200, Name = "Bob Single Org" };
+                var appState = new AppState { LoginInfo = new LoginInfo(new LorvalorServerInfo { Url = server.Url }, "bob@example.com", "bob-pass", "Lobby") };
+
+                var final = new FinalPageViewModel(DeviceApiHelper.RegisterDevice(appState, organization));
+
+                Assert.Equal(Resources.DeviceRegisteredSucc, final.Message);
+                Assert.False(final.HasDevice);
+                Assert.Same(organization, appState.DeviceInfo.Organization);
+            }
+        }
+
+        [Fact]
         public void FinalPageNamesEveryOtherFailureInWords()
         {
             Assert.Equal(string.Format(Resources.DeviceRegisteredErr, "boom"),

@@ -63,6 +63,43 @@ namespace Lorvalor.Platform.Setup.Tests
     }
 
     /// <summary>
+    /// Answers every request with HTTP 200 and an empty body.
+    /// </summary>
+    internal sealed class EmptyBodyServer : SettingsGuard
+    {
+        private readonly HttpListener _listener = new HttpListener();
+
+        public EmptyBodyServer()
+        {
+            Url = new Uri($"http://127.0.0.1:{TestServer.FreePort()}/lorvalor-server/");
+            _listener.Prefixes.Add(Url.ToString());
+            _listener.Start();
+            _listener.BeginGetContext(Answer, null);
+        }
+
+        public Uri Url { get; }
+
+        private void Answer(IAsyncResult result)
+        {
+            try
+            {
+                _listener.EndGetContext(result).Response.Close();
+                _listener.BeginGetContext(Answer, null);
+            }
+            catch (Exception)
+            {
+                // The listener was closed.
+            }
+        }
+
+        public override void Dispose()
+        {
+            _listener.Close();
+            base.Dispose();
+        }
+    }
+
+    /// <summary>
     /// Stands in for the main window under a NavigationService.
     /// </summary>
     internal sealed class TestWindow : INavigableViewModel

@@ -27,8 +27,8 @@ namespace Lorvalor.Platform.Setup.Model.Api
             {
                 state.DeviceInfo = new DeviceInfo
                 {
-                    Id = response.Response.Device.Id,
-                    Name = response.Response.Device.Name,
+                    Id = response.Response?.Device?.Id,
+                    Name = response.Response?.Device?.Name,
                 };
             }
             else
@@ -71,12 +71,12 @@ namespace Lorvalor.Platform.Setup.Model.Api
 
             appState.DeviceInfo = new DeviceInfo
             {
-                Id = response.Response.Device.Id,
-                Name = response.Response.Device.Name,
+                Id = response.Response.Device?.Id,
+                Name = response.Response.Device?.Name,
                 Organization = response.Response.Organization
             };
             // Organization comes from the response, which ApiUtils defaults to the selected one
-            // when the body is empty.
+            // when the body is empty; Device is then null and the save fails without an id.
             PlatformSettingsHelper.TrySaveAppState(appState);
 
             return response;

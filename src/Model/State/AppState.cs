@@ -41,26 +41,26 @@ namespace Lorvalor.Platform.Setup.Model.State
         }
 
         /// <summary>
-        /// All fields are written before the checks run, so a throw here can leave the settings
-        /// partly updated with null values.
+        /// The checks run before any field is written, so a throw here leaves the settings as
+        /// they were.
         /// </summary>
         public static void UpdatePlatformSettings(AppState state, PlatformSettings cs)
         {
+            // SoftwareId, DownloadUri and MessagingUri are required; a missing DeviceInfo or
+            // LoginInfo ends up here as a null.
+            if (state.DeviceInfo?.Id == null)
+                throw new ArgumentNullException("SoftwareId");
+
+            if(state.LoginInfo?.Server?.DownloadUri == null)
+                throw new ArgumentNullException("DownloadUri");
+
+            if (state.LoginInfo?.Server?.MessagingUri == null)
+                throw new ArgumentNullException("MessagingUri");
+
             ((PlatformSettingsV2)cs).Localization.Language = state.Language;
             ((PlatformSettingsV2)cs).Connection.SoftwareId = state.DeviceInfo?.Id;
             ((PlatformSettingsV2)cs).Connection.DownloadUri = state.LoginInfo?.Server?.DownloadUri;
             ((PlatformSettingsV2)cs).Connection.MessagingUri = state.LoginInfo?.Server?.MessagingUri;
-
-            // SoftwareId, DownloadUri and MessagingUri are required; a missing DeviceInfo or
-            // LoginInfo ends up here as a null.
-            if (((PlatformSettingsV2)cs).Connection.SoftwareId == null)
-                throw new ArgumentNullException("SoftwareId");
-
-            if(((PlatformSettingsV2)cs).Connection.DownloadUri == null)
-                throw new ArgumentNullException("DownloadUri");
-
-            if (((PlatformSettingsV2)cs).Connection.MessagingUri == null)
-                throw new ArgumentNullException("MessagingUri");
         }
     }
 }

@@ -27,8 +27,10 @@ namespace Lorvalor.Platform.Setup.View.Components
                     {
                         // Twenty pixels per module, black on white, with the quiet-zone border
                         // that scanners need.
-                        var bitmap = qrCode.GetGraphic(20, Color.Black, Color.White, true);
-                        return BitmapToImageSource(bitmap);
+                        using (var bitmap = qrCode.GetGraphic(20, Color.Black, Color.White, true))
+                        {
+                            return BitmapToImageSource(bitmap);
+                        }
                     }
                 }
             }

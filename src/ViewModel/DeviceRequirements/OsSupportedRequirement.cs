@@ -43,10 +43,13 @@ namespace Lorvalor.Platform.Setup.ViewModel.DeviceRequirements
         {
             try
             {
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
-                var nameInfo = searcher.Get().Cast<ManagementObject>().Select(x => x.GetPropertyValue("Caption")).FirstOrDefault();
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
+                using (var results = searcher.Get())
+                {
+                    var nameInfo = results.Cast<ManagementObject>().Select(x => x.GetPropertyValue("Caption")).FirstOrDefault();
 
-                return nameInfo?.ToString().Trim() ?? Environment.OSVersion.VersionString;
+                    return nameInfo?.ToString().Trim() ?? Environment.OSVersion.VersionString;
+                }
             }
             catch (Exception)
             {

@@ -22,7 +22,7 @@ namespace Lorvalor.Platform.Setup.ViewModel.Pages
         {
             _navigation = navigation;
             Message = Resources.DeviceAlreadyRegistered;
-            Device = syncResult.Response.Device;
+            Device = syncResult.Response?.Device;
         }
 
         public FinalPageViewModel(ApiResult<RegisterResponse> registerResult)

@@ -155,7 +155,7 @@ namespace Lorvalor.Platform.Setup.ViewModel.Pages
             if (syncResponse.Success)
             {
                 AppState.DeviceInfo = new DeviceInfo(
-                    syncResponse.Response.Device.Id, syncResponse.Response.Device.Name, verifyResult.Response.Organization);
+                    syncResponse.Response?.Device?.Id, syncResponse.Response?.Device?.Name, verifyResult.Response.Organization);
             }
             else
             {
@@ -176,6 +176,7 @@ namespace Lorvalor.Platform.Setup.ViewModel.Pages
                 }
                 else
                 {
+                    IsServerUnreachable = true;
                     return null;
                 }
             }
