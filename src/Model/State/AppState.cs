@@ -20,21 +20,21 @@ namespace Lorvalor.Platform.Setup.Model.State
         /// Assumes the settings are PlatformSettingsV2; any other type throws InvalidCastException.
         /// Only the language, device id and the two server URIs are carried over.
         /// </summary>
-        public static AppState FromPlatformSettings(PlatformSettings cs)
+        public static AppState FromPlatformSettings(PlatformSettings settings)
         {
             return new AppState
             {
-                Language = ((PlatformSettingsV2)cs).Localization.Language,
+                Language = ((PlatformSettingsV2)settings).Localization.Language,
                 DeviceInfo = new DeviceInfo
                 {
-                    Id = ((PlatformSettingsV2)cs).Connection.SoftwareId,
+                    Id = ((PlatformSettingsV2)settings).Connection.SoftwareId,
                 },
                 LoginInfo = new LoginInfo
                 {
                     Server = new LorvalorServerInfo
                     {
-                        DownloadUri = ((PlatformSettingsV2)cs).Connection.DownloadUri,
-                        MessagingUri = ((PlatformSettingsV2)cs).Connection.MessagingUri,
+                        DownloadUri = ((PlatformSettingsV2)settings).Connection.DownloadUri,
+                        MessagingUri = ((PlatformSettingsV2)settings).Connection.MessagingUri,
                     },
                 },
             };
@@ -44,7 +44,7 @@ namespace Lorvalor.Platform.Setup.Model.State
         /// The checks run before any field is written, so a throw here leaves the settings as
         /// they were.
         /// </summary>
-        public static void UpdatePlatformSettings(AppState state, PlatformSettings cs)
+        public static void UpdatePlatformSettings(AppState state, PlatformSettings settings)
         {
             // SoftwareId, DownloadUri and MessagingUri are required; a missing DeviceInfo or
             // LoginInfo ends up here as a null.
@@ -57,10 +57,10 @@ namespace Lorvalor.Platform.Setup.Model.State
             if (state.LoginInfo?.Server?.MessagingUri == null)
                 throw new ArgumentNullException("MessagingUri");
 
-            ((PlatformSettingsV2)cs).Localization.Language = state.Language;
-            ((PlatformSettingsV2)cs).Connection.SoftwareId = state.DeviceInfo?.Id;
-            ((PlatformSettingsV2)cs).Connection.DownloadUri = state.LoginInfo?.Server?.DownloadUri;
-            ((PlatformSettingsV2)cs).Connection.MessagingUri = state.LoginInfo?.Server?.MessagingUri;
+            ((PlatformSettingsV2)settings).Localization.Language = state.Language;
+            ((PlatformSettingsV2)settings).Connection.SoftwareId = state.DeviceInfo?.Id;
+            ((PlatformSettingsV2)settings).Connection.DownloadUri = state.LoginInfo?.Server?.DownloadUri;
+            ((PlatformSettingsV2)settings).Connection.MessagingUri = state.LoginInfo?.Server?.MessagingUri;
         }
     }
 }

@@ -45,14 +45,14 @@ namespace Lorvalor.Platform.Setup.View.Components
                 // Rewind after saving, or the decoder would start reading at the end of the
                 // stream.
                 memory.Position = 0;
-                var bitmapimage = new BitmapImage();
-                bitmapimage.BeginInit();
-                bitmapimage.StreamSource = memory;
+                var bitmapImage = new BitmapImage();
+                bitmapImage.BeginInit();
+                bitmapImage.StreamSource = memory;
                 // OnLoad decodes the whole image during EndInit, which is what lets the stream be
                 // disposed on return.
-                bitmapimage.CacheOption = BitmapCacheOption.OnLoad;
-                bitmapimage.EndInit();
-                return bitmapimage;            
+                bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                bitmapImage.EndInit();
+                return bitmapImage;            
             }
         }
     }

@@ -22,7 +22,7 @@ namespace Lorvalor.Platform.Setup.ViewModel.Pages
 
         private bool _isLoginWrong;
         private bool _isServerUnreachable;
-        private BitmapImage _qRCodeImageSource;
+        private BitmapImage _qrCodeImageSource;
 
         /// <summary>
         /// The QR image is generated here because the constructor sets the field directly and
@@ -32,16 +32,16 @@ namespace Lorvalor.Platform.Setup.ViewModel.Pages
         {
             _serverAddress = "https://server.example/lorvalor-server/";
             PreServerAddress = _serverAddress;
-            _qRCodeImageSource = QrGenerator.GenerateQrImage(_serverAddress);
+            _qrCodeImageSource = QrGenerator.GenerateQrImage(_serverAddress);
         }
 
         public BitmapImage QrCodeImageSource
         {
-            get { return _qRCodeImageSource; }
+            get { return _qrCodeImageSource; }
             set
             {
-                if (Equals(value, _qRCodeImageSource)) return;
-                _qRCodeImageSource = value;
+                if (Equals(value, _qrCodeImageSource)) return;
+                _qrCodeImageSource = value;
                 OnPropertyChanged(nameof(QrCodeImageSource));
             }
         }
@@ -212,20 +212,20 @@ namespace Lorvalor.Platform.Setup.ViewModel.Pages
                 return allOrgs;
             }
 
-            foreach (Organization level2Org in mainOrganization.Children)
+            foreach (Organization child in mainOrganization.Children)
             {
-                allOrgs.Add(level2Org);
-                if (level2Org.Children != null && level2Org.Children.Count > 0)
+                allOrgs.Add(child);
+                if (child.Children != null && child.Children.Count > 0)
                 {
-                    foreach (Organization level1Org in level2Org.Children)
+                    foreach (Organization grandchild in child.Children)
                     {
-                        if (level1Org.Children != null && level1Org.Children.Count > 0)
+                        if (grandchild.Children != null && grandchild.Children.Count > 0)
                         {
-                            allOrgs.AddRange(AllOrganizationsToOneList(level1Org));
+                            allOrgs.AddRange(AllOrganizationsToOneList(grandchild));
                         }
                         else
                         {
-                            allOrgs.Add(level1Org);
+                            allOrgs.Add(grandchild);
                         }
                     }
                 }

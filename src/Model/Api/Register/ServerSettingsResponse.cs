@@ -24,11 +24,11 @@ namespace Lorvalor.Platform.Setup.Model.Api.Register
                 if (mq == null || mq.Port == 0 || mq.Host == null || mq.VirtualHost == null)
                     return null;
 
-                var ssl = mq.Ssl
+                var scheme = mq.Ssl
                     ? "amqps"
                     : "amqp";
 
-                return new Uri($"{ssl}://{mq.Host}:{mq.Port}/{mq.VirtualHost}");
+                return new Uri($"{scheme}://{mq.Host}:{mq.Port}/{mq.VirtualHost}");
             }
         }
 
