@@ -20,19 +20,19 @@ namespace Lorvalor.Platform.Setup.Converters
           throw new ArgumentException("Cannot convert object which does not inherit BaseViewModel.");
 
         if (value is WelcomePageViewModel)
-          return new WelcomePage {DataContext = value as WelcomePageViewModel};
+          return new WelcomePage {DataContext = value};
 
         if (value is LicenseAgreementViewModel)
-          return new LicenseAgreementPage() {DataContext = value as LicenseAgreementViewModel};
+          return new LicenseAgreementPage() {DataContext = value};
 
         if (value is LoginPageViewModel)
-          return new LoginPage {DataContext = value as LoginPageViewModel};
+          return new LoginPage {DataContext = value};
 
         if (value is OrganizationsPageViewModel)
-          return new OrganizationsPage {DataContext = value as OrganizationsPageViewModel};
+          return new OrganizationsPage {DataContext = value};
 
         if (value is FinalPageViewModel)
-          return new FinalPage {DataContext = value as FinalPageViewModel};
+          return new FinalPage {DataContext = value};
 
         // A BaseViewModel subclass not listed above ends here, so each new page type needs its own
         // branch.

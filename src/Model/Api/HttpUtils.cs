@@ -64,7 +64,6 @@ namespace Lorvalor.Platform.Setup.Model.Api
                 responseMessage = ex.Message;
             }
 
-            var encoding = Encoding.UTF8;
             var responseStream = response?.GetResponseStream();
             if (responseStream == null)
                 return new HttpResult
@@ -73,7 +72,7 @@ namespace Lorvalor.Platform.Setup.Model.Api
                     ErrorMessage = responseMessage,
                 };
 
-            var reader = new StreamReader(responseStream, encoding);
+            var reader = new StreamReader(responseStream, Encoding.UTF8);
 
             var body = reader.ReadToEnd();
             reader.Close();
