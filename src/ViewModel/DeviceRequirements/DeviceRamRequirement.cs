@@ -11,8 +11,8 @@ namespace Lorvalor.Platform.Setup.ViewModel.DeviceRequirements
     internal class DeviceRamRequirement : DeviceRequirementBase
     {
         private const long MB = 1048576; // 1024 * 1024
-        private const long MIN_RAM = 2147483648; // 2048 * 1024 * 1024
-        private const long WARN_RAM = 4294967296; // 4096 * 1024 * 1024
+        private const long MIN_RAM = 2048 * MB;
+        private const long WARN_RAM = 4096 * MB;
 
         public override string Title { get; } = Resources.Requirement_DeviceRam;
 

@@ -12,8 +12,8 @@ namespace Lorvalor.Platform.Setup.ViewModel.DeviceRequirements
     internal class FreeDiskSpaceRequirement : DeviceRequirementBase
     {
         private const long MB = 1048576; // 1024 * 1024
-        private const long MIN_AVAILABLE_SPACE = 524288000; // 500 * 1024 * 1024
-        private const long WARN_AVAILABLE_SPACE = 5242880000; // 5000 * 1024 * 1024
+        private const long MIN_AVAILABLE_SPACE = 500 * MB;
+        private const long WARN_AVAILABLE_SPACE = 5000 * MB;
 
         public override string Title { get; } = Resources.Requirement_FreeDiskSpace;
 

@@ -129,7 +129,7 @@ namespace Lorvalor.Platform.Setup.ViewModel.Pages
         /// </summary>
         public void SetDefaultSettingsCommandExecute(object parameter)
         {
-            LoginViewModel.ServerAddress = "https://server.example/lorvalor-server/";
+            LoginViewModel.ServerAddress = DeviceApiHelper.DEFAULT_SERVER_ADDRESS;
 
             var textBox = parameter as View.Components.ClickSelectTextBox;
 

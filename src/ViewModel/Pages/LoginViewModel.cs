@@ -30,7 +30,7 @@ namespace Lorvalor.Platform.Setup.ViewModel.Pages
         /// </summary>
         public LoginViewModel()
         {
-            _serverAddress = "https://server.example/lorvalor-server/";
+            _serverAddress = DeviceApiHelper.DEFAULT_SERVER_ADDRESS;
             PreServerAddress = _serverAddress;
             _qrCodeImageSource = QrGenerator.GenerateQrImage(_serverAddress);
         }
@@ -237,7 +237,7 @@ namespace Lorvalor.Platform.Setup.ViewModel.Pages
         private Uri GetDownloadUri()
         {
             // The braces are literal placeholders left in the URI, not values filled in here.
-            return new Uri(ServerAddress + "device/generator/{SWID}/{Version}");
+            return new Uri(ServerAddress + DeviceApiHelper.DEFAULT_DOWNLOAD_URI);
         }
 
         private LorvalorServerInfo GetSelectedServerInfo()
