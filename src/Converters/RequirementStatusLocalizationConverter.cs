@@ -28,9 +28,9 @@ namespace Lorvalor.Platform.Setup.Converters
                     return "M12,2A10,10,0,1,0,22,12,10.029,10.029,0,0,0,12,2m0,18a8,8,0,1,1,8-8,8.011,8.011,0,0,1-8,8M16.59,7.58,10,14.17,7.41,11.59,6,13l4,4,8-8Z";
 
                 case DeviceRequirementStatus.Loading:
-                    // Any unlisted status yields an empty string.
                     return "…";
 
+                // Any unlisted status yields an empty string.
                 default: return string.Empty;
             }
         }
